@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections;
 using LitJson;
 using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
 
 public class GameCtrl : MonoBehaviour {
 
