@@ -1,0 +1,243 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does the engine's part for the player: registers the assets and scenes with the engine
+/// stand-in, builds them as the scenes would wire them and turns typed lines into input.
+/// </summary>
+public static class Host
+{
+    public static void Start()
+    {
+        Engine.Reset();
+        LayerMask.layers.Add("ground");
+        GameObject player = new GameObject("player1") { tag = "Player" };
+        player.SetActive(false);
+        player.AddComponent<SpriteRenderer>();
+        Rigidbody2D body = player.AddComponent<Rigidbody2D>();
+        body.simulated = false;
+        player.AddComponent<BoxCollider2D>();
+        player.AddComponent<AudioSource>();
+        player.AddComponent<bottleJump>().bottlebody = body;
+        Resources.Add("Prefabs/player1", player);
+        for (int i = 1; i <= 6; i++)
+        {
+            // Missing art: blank placeholders for the six hats.
+            Resources.Add("UI/PlayerNum/" + i, new Texture2D(64, 64) { name = i.ToString() });
+        }
+        Engine.scenes[0] = ("menu", Menu);
+        for (int i = 1; i <= 15; i++)
+        {
+            Engine.scenes[i] = (i.ToString("00") + "_game", Level);
+        }
+        Engine.Load(0);
+        Engine.Step();
+    }
+
+    /// <summary>Runs one typed line, then one step (or, for wait, as many as that time takes).</summary>
+    public static void Do(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string arg = words.ElementAtOrDefault(1);
+        switch (words.FirstOrDefault())
+        {
+            case "click":
+                Button button = Engine.objects.Where(g => g.name == arg && g.activeInHierarchy).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null);
+                if (button == null)
+                {
+                    Console.WriteLine("no active button " + arg);
+                    break;
+                }
+                button.onClick.Invoke();
+                break;
+            case "tap":
+                Engine.tap = true;
+                break;
+            case "key":
+                if (!Enum.TryParse(arg, out KeyCode key))
+                {
+                    Console.WriteLine("no key " + arg);
+                    break;
+                }
+                Engine.key = key;
+                break;
+            case "touch":
+            case "part":
+                GameObject a = GameObject.Find(arg ?? "");
+                GameObject other = words.Length > 2 ? GameObject.Find(words[2]) : GameObject.FindWithTag("Player");
+                if (a?.GetComponent<Collider2D>() == null || other?.GetComponent<Collider2D>() == null)
+                {
+                    Console.WriteLine("no such pair of objects with colliders: " + line);
+                    break;
+                }
+                if (words[0] == "touch")
+                {
+                    Engine.Touch(a, other);
+                }
+                else
+                {
+                    Engine.Part(a, other);
+                }
+                break;
+            case "wait":
+                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                {
+                    Console.WriteLine("wait takes seconds: " + line);
+                    break;
+                }
+                for (int i = 0; i < Math.Round(seconds / Engine.step); i++)
+                {
+                    Engine.Step();
+                }
+                return;
+            case "look":
+                Look();
+                break;
+            default:
+                Console.WriteLine("no such command: " + line);
+                break;
+        }
+        Engine.Step();
+    }
+
+    static void Look()
+    {
+        Scene scene = SceneManager.GetActiveScene();
+        Console.WriteLine("scene " + scene.name + " (" + scene.buildIndex + ")");
+        foreach (GameObject g in Engine.objects.Where(g => g.activeInHierarchy))
+        {
+            string path = g.name;
+            for (Transform p = g.transform.parent; p != null; p = p.parent)
+            {
+                path = p.name + "/" + path;
+            }
+            Vector3 pos = g.transform.position;
+            string line = "  " + path + " (" + Number(pos.x) + ", " + Number(pos.y) + ") z=" + Number(g.transform.eulerAngles.z);
+            if (g.GetComponent<Text>() != null)
+            {
+                line += " text=\"" + g.GetComponent<Text>().text + "\"";
+            }
+            if (g.GetComponent<SpriteRenderer>()?.sprite != null)
+            {
+                line += " sprite=" + g.GetComponent<SpriteRenderer>().sprite.texture.name;
+            }
+            AudioSource audio = g.GetComponent<AudioSource>();
+            if (audio != null)
+            {
+                line += (audio.isPlaying ? " playing" : " silent") + (audio.mute ? " muted" : "");
+            }
+            Console.WriteLine(line);
+        }
+    }
+
+    static string Number(float f)
+    {
+        return f.ToString("0.##", CultureInfo.InvariantCulture);
+    }
+
+    static GameObject Make(string name, Transform parent = null, bool active = true)
+    {
+        GameObject g = new GameObject(name);
+        g.transform.parent = parent;
+        g.SetActive(active);
+        return g;
+    }
+
+    static T Add<T>(string name, Transform parent) where T : Component, new()
+    {
+        return Make(name, parent).AddComponent<T>();
+    }
+
+    /// <summary>Scene 0: the game controller that GameCtrlSetOne wakes, and the menu.</summary>
+    static void Menu()
+    {
+        Make("Main Camera").AddComponent<Camera>();
+        GameObject ctrlObj = Make("GameCtrl", null, false);
+        Add<GameCtrlSetOne>("GameCtrlSetOne", null).gameCtrl = ctrlObj;
+        GameCtrl ctrl = ctrlObj.AddComponent<GameCtrl>();
+        ctrlObj.AddComponent<ShowAdType>();
+        Transform c = ctrlObj.transform;
+        ctrl.victoryObj = Make("victoryPanel", c, false);
+        ctrl.victoryObj.AddComponent<AudioSource>();
+        VictoryMusic victoryMusic = ctrl.victoryObj.AddComponent<VictoryMusic>();
+        victoryMusic.victoryObjUI = ctrl.victoryObj;
+        victoryMusic.music = new[] { new AudioClip { name = "victory" } };
+        ctrl.nextButton = Add<Button>("next", ctrl.victoryObj.transform);
+        ctrl.returnButton = Add<Button>("return", ctrl.victoryObj.transform);
+        Button media = Add<Button>("media", c);
+        media.onClick.AddListener(ctrl.mediaButtonClick);
+        ctrlObj.AddComponent<ShowGGoBJ>().mediaObj = media.gameObject;
+        ctrl.overObj = Make("overPanel", c, false);
+        ctrl.homeBtn = Add<Button>("home", ctrl.overObj.transform);
+        ctrl.againBtn = Add<Button>("again", ctrl.overObj.transform);
+        ctrl.backLevelButton = Add<Button>("levels", ctrl.overObj.transform);
+        ctrl.tipsObj = Make("tipsPanel", c, false);
+        ctrl.tipsButton = Add<Button>("tips", ctrl.tipsObj.transform);
+        ctrl.loadingPanel = Make("loadingPanel", c, false);
+        ctrl.playerPic = new Button[6];
+        ctrl.lockImage = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            int num = i;
+            ctrl.playerPic[i] = Add<Button>("hat" + (i + 1), c);
+            ctrl.playerPic[i].onClick.AddListener(() => ctrl.setPlayerPic(num));
+            ctrl.lockImage[i] = ctrl.playerPic[i].gameObject;
+            Make("lock", ctrl.lockImage[i].transform);
+        }
+        ctrl.textTiShi = Add<Text>("tip", c);
+        ctrl.DiamondText = Add<Text>("diamonds", c);
+
+        UIcontrol ui = Add<UIcontrol>("menu", null);
+        ui.gameObject.AddComponent<AudioSource>();
+        ui.music = new AudioClip { name = "bgm" };
+        Transform m = ui.transform;
+        ui.playUI = Make("startPanel", m);
+        ui.levelUI = Make("levelPanel", m);
+        ui.uiObj = new[] { ui.playUI, ui.levelUI };
+        ui.mainBtn = new[] { Add<Button>("start", ui.playUI.transform), Add<Button>("back", ui.levelUI.transform) };
+        ui.settingButton = Add<Button>("settings", ui.playUI.transform);
+        ui.livesBtn = new Button[15];
+        for (int i = 0; i < 15; i++)
+        {
+            ui.livesBtn[i] = Add<Button>((i + 1).ToString(), ui.levelUI.transform);
+            Make("Image", ui.livesBtn[i].transform);
+        }
+        ui.settingObj = Make("settingsPanel", m, false);
+        Transform s = ui.settingObj.transform;
+        ui.musicButton = Add<Button>("music", s);
+        ui.notMusicObj = Make("not", ui.musicButton.transform);
+        ui.soundButton = Add<Button>("sound", s);
+        ui.notSoundObj = Make("not", ui.soundButton.transform);
+        ui.shockButton = Add<Button>("vibration", s);
+        ui.notShockObj = Make("not", ui.shockButton.transform);
+        ui.closeSettingButton = Add<Button>("close", s);
+        ui.playerSource = Add<AudioSource>("playerSource", m);
+        ui.buttonSource = Add<AudioSource>("buttonSource", m);
+        ui.victorySource = Add<AudioSource>("victorySource", m);
+        ui.DiamondText = Add<Text>("diamonds", m);
+        Add<LogoAnim>("logo", null);
+    }
+
+    static GameObject Prop(string name, float x, float y, string tag = "Untagged", bool ground = false, bool trigger = false, Transform parent = null)
+    {
+        GameObject g = Make(name, parent);
+        g.tag = tag;
+        g.layer = ground ? LayerMask.NameToLayer("ground") : 0;
+        g.transform.position = new Vector3(x, y, 0f);
+        g.AddComponent<BoxCollider2D>().isTrigger = trigger;
+        return g;
+    }
+
+    /// <summary>Scenes 1 to 15: the ground, the End and the ground trigger.</summary>
+    static void Level()
+    {
+        Make("Main Camera").AddComponent<Camera>();
+        Prop("ground", 0f, -1f, ground: true);
+        Prop("End", 45f, 0f, "End", trigger: true).AddComponent<EndFly>();
+        Prop("groundTrigger", 0f, -5f, "groundTrigger", trigger: true);
+    }
+}
