@@ -128,9 +128,8 @@ public class GameCtrl : MonoBehaviour {
 
 		//角色初始默认为player1
 		if (!PlayerPrefs.HasKey ("PlayerName")) {
+			PlayerPrefs.SetInt ("PlayerName", 1);
 		}
-		// This runs on every start, so the chosen hat goes back to 1 on each launch.
-		PlayerPrefs.SetInt ("PlayerName", 1);
 		texture2d = Resources.Load<Texture2D> ("UI/PlayerNum/" + PlayerPrefs.GetInt ("PlayerName").ToString ());
 
 		//临时 钻石初始为0
@@ -142,7 +141,7 @@ public class GameCtrl : MonoBehaviour {
 
 
 		//初始解锁的角色
-		InitLockImage ();
+		initLockImage ();
 		textTiShi.color = Color.black;
 	}
 
