@@ -232,12 +232,63 @@ public static class Host
         return g;
     }
 
-    /// <summary>Scenes 1 to 15: the ground, the End and the ground trigger.</summary>
+    static Rigidbody2D Body(GameObject g)
+    {
+        Rigidbody2D body = g.AddComponent<Rigidbody2D>();
+        body.gravityScale = 0f;
+        return body;
+    }
+
+    /// <summary>Scenes 1 to 15: the ground, the End and the ground trigger, and every level prop.</summary>
     static void Level()
     {
+        GameObject player = GameObject.FindWithTag("Player");
         Make("Main Camera").AddComponent<Camera>();
         Prop("ground", 0f, -1f, ground: true);
         Prop("End", 45f, 0f, "End", trigger: true).AddComponent<EndFly>();
         Prop("groundTrigger", 0f, -5f, "groundTrigger", trigger: true);
+        Prop("boardMove", 2f, 0f, ground: true).AddComponent<BoardMove>();
+        Prop("boardMoveSecond", 4f, 1f, ground: true).AddComponent<BoardMoveSecond>();
+        GameObject fly = Prop("fly", 6f, 2f, "fly", ground: true);
+        fly.AddComponent<PlaneMove>();
+        Prop("bookcase", 8f, 0f).AddComponent<BookCaseControl>().plane = fly;
+        Prop("desk", 10f, 0f, "desk", ground: true);
+        Prop("bottle", 12f, 0f).AddComponent<BottleControl>();
+        GameObject car = Prop("car", 14f, 0f, ground: true);
+        car.AddComponent<CarMove>();
+        car.AddComponent<CarSetParent>();
+        GameObject car2 = Prop("carLevel2", 16f, 0f, ground: true);
+        car2.AddComponent<carLevel2>();
+        Prop("carTrigger", 16f, 0.5f, "carTrigger", trigger: true, parent: car2.transform);
+        Body(Prop("clock", 18f, 3f)).gameObject.AddComponent<ColockRotate>();
+        GameObject wood = Prop("wood", 20f, 3f);
+        wood.AddComponent<WoodRotate>().rig = Body(wood);
+        Prop("endFly", 22f, 0f, "endFly", ground: true);
+        Prop("frameDown", 24f, 1f, ground: true).AddComponent<FrameDown>();
+        GameObject frame = Prop("frame", 26f, 1f);
+        Prop("frameMove", 26f, 1f, "frameMove", trigger: true, parent: frame.transform).AddComponent<FrameMove>();
+        Prop("hat", 28f, 3f).AddComponent<HatControl>().transform.eulerAngles = new Vector3(0f, 0f, 359f);
+        KiteRemove kite = Prop("kite", 30f, 2f, ground: true).AddComponent<KiteRemove>();
+        kite.player = player;
+        kite.car = kite.gameObject;
+        GameObject lamp = Prop("lamp", 32f, 4f, "lamp");
+        lamp.AddComponent<LampRotate>().transform.eulerAngles = new Vector3(0f, 0f, 359f);
+        Prop("lampCollider", 32f, 2f, "lampCollider", ground: true, parent: lamp.transform);
+        PhotoFrame photo = Prop("photoFrame", 34f, 1f, ground: true).AddComponent<PhotoFrame>();
+        photo.hin = photo.gameObject.AddComponent<HingeJoint2D>();
+        photo.hin.useMotor = true;
+        photo.box = photo.GetComponent<BoxCollider2D>();
+        GameObject plane = Prop("secondPlane", 36f, 2f, "secondPlane", ground: true);
+        plane.AddComponent<Plane>();
+        Prop("planeTrigger", 36f, 2.5f, "secondPlane", trigger: true, parent: plane.transform).AddComponent<PlaneTrigger>();
+        level5xcq five = Prop("level5xcq", 17f, 0f, ground: true).AddComponent<level5xcq>();
+        five.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+        five.car = five.gameObject;
+        five.player = player;
+        level7xcq seven = Prop("level7xcq", 19f, 0f, ground: true).AddComponent<level7xcq>();
+        seven.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+        seven.car = seven.gameObject;
+        seven.player = player;
+        Prop("level9CC", 38f, 1f).AddComponent<level9CC>();
     }
 }
