@@ -117,13 +117,15 @@ public static class Host
             }
             Vector3 pos = g.transform.position;
             string line = "  " + path + " (" + Number(pos.x) + ", " + Number(pos.y) + ") z=" + Number(g.transform.eulerAngles.z);
-            if (g.GetComponent<Text>() != null)
+            Text text = g.GetComponent<Text>();
+            if (text != null)
             {
-                line += " text=\"" + g.GetComponent<Text>().text + "\"";
+                line += " text=\"" + text.text + "\"";
             }
-            if (g.GetComponent<SpriteRenderer>()?.sprite != null)
+            Sprite sprite = g.GetComponent<SpriteRenderer>()?.sprite;
+            if (sprite != null)
             {
-                line += " sprite=" + g.GetComponent<SpriteRenderer>().sprite.texture.name;
+                line += " sprite=" + sprite.texture.name;
             }
             AudioSource audio = g.GetComponent<AudioSource>();
             if (audio != null)
