@@ -110,13 +110,8 @@ public static class Host
         Console.WriteLine("scene " + scene.name + " (" + scene.buildIndex + ")");
         foreach (GameObject g in Engine.objects.Where(g => g.activeInHierarchy))
         {
-            string path = g.name;
-            for (Transform p = g.transform.parent; p != null; p = p.parent)
-            {
-                path = p.name + "/" + path;
-            }
             Vector3 pos = g.transform.position;
-            string line = "  " + path + " (" + Number(pos.x) + ", " + Number(pos.y) + ") z=" + Number(g.transform.eulerAngles.z);
+            string line = "  " + PathOf(g.transform) + " (" + Number(pos.x) + ", " + Number(pos.y) + ") z=" + Number(g.transform.eulerAngles.z);
             Text text = g.GetComponent<Text>();
             if (text != null)
             {
@@ -134,6 +129,12 @@ public static class Host
             }
             Console.WriteLine(line);
         }
+    }
+
+    /// <summary>The object's name after those of its parents, such as "menu/levelPanel/1".</summary>
+    public static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
     }
 
     static string Number(float f)

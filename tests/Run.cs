@@ -14,7 +14,7 @@ static class Run
 {
     public static string Folder;
 
-    /// <summary>A first start; levels before "cleared" are saved as cleared beforehand.</summary>
+    /// <summary>A first start; levels 1 to "cleared" are saved as cleared beforehand.</summary>
     public static void Fresh(int adMode = 1, int cleared = 0)
     {
         Folder = Directory.CreateTempSubdirectory().FullName;
@@ -47,12 +47,7 @@ static class Run
     /// <summary>The object at that path, active or not.</summary>
     public static GameObject At(string path)
     {
-        return Engine.objects.FirstOrDefault(g => PathOf(g.transform) == path);
-    }
-
-    static string PathOf(Transform t)
-    {
-        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        return Engine.objects.FirstOrDefault(g => Host.PathOf(g.transform) == path);
     }
 
     public static bool Shown(string path)
