@@ -45,7 +45,10 @@ namespace UnityEngine
             ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "bottle-game")).FullName;
     }
 
-    /// <summary>Kept in PlayerPrefs.txt in the persistent data folder, one "key=value" a line.</summary>
+    /// <summary>
+    /// Kept in PlayerPrefs.txt in the persistent data folder, one "key=value" a line; read at the
+    /// first call after the engine's reset.
+    /// </summary>
     public static class PlayerPrefs
     {
         internal static string from;
@@ -54,11 +57,10 @@ namespace UnityEngine
 
         static Dictionary<string, int> Values()
         {
-            string file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
-            if (from != file)
+            if (from == null)
             {
-                from = file;
-                values = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
+                from = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+                values = File.Exists(from) ? File.ReadAllLines(from).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
             }
             return values;
         }
