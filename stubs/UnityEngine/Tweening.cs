@@ -7,13 +7,12 @@ namespace DG.Tweening
 {
     public enum RotateMode
     {
-        Fast,
         FastBeyond360
     }
 
     public static class ShortcutExtensions
     {
-        public static void DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static void DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             Engine.Run(target, Turn(target, endValue, duration));
         }
