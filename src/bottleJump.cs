@@ -37,6 +37,8 @@ public class bottleJump : MonoBehaviour
 
     private float standTime;
 
+    private bool tap;
+
     private void Awake()
     {
         instance = this;
@@ -60,12 +62,21 @@ public class bottleJump : MonoBehaviour
         t = transform.parent;
     }
 
+    private void Update()
+    {
+        // A tap is kept for the next physics step, as a frame may pass without one.
+        if (Input.GetMouseButtonDown(0))
+        {
+            tap = true;
+        }
+    }
+
     private void FixedUpdate()
     {
         // Adds up time since the scene started. Taps in the first 0.3 s are ignored, and after
         // that the timer does no more limiting.
         cd += Time.deltaTime;
-        if (cd > 0.3f && Input.GetMouseButtonDown(0) && !isJump && !isDoubleJump)
+        if (cd > 0.3f && tap && !isJump && !isDoubleJump)
         {
             // Example: with speed 3, the bottle is launched at (3, 5) while a one-second tween
             // turns it a full -360 degrees about Z.
@@ -73,6 +84,7 @@ public class bottleJump : MonoBehaviour
             isJump = true;
             transform.DORotate(new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z + -360f), m_Time, RotateMode.FastBeyond360);
         }
+        tap = false;
         if (noFly)
         {
             this.CameraFollow();

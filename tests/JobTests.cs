@@ -72,7 +72,7 @@ public class JobTests
         Assert.True(Run.Player.GetComponent<AudioSource>().isPlaying);
         Rigidbody2D body = Run.Player.GetComponent<Rigidbody2D>();
         Assert.Equal(0f, body.velocity.x);
-        Run.Do("wait 0.3", "tap");
+        Run.Do("wait 0.3", "tap", "wait 0.02");
         Assert.Equal((3f, 5f), (body.velocity.x, body.velocity.y));
         Run.Do("part ground", "wait 0.5");
         Assert.InRange(Run.Player.transform.eulerAngles.z, 1f, 359f);
