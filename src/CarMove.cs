@@ -7,6 +7,7 @@ public class CarMove : MonoBehaviour {
 
    
 	Vector3 v;
+	bool moving;
 	// Use this for initialization
 	void Start () {
 	
@@ -17,7 +18,8 @@ public class CarMove : MonoBehaviour {
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        if ("Player".Equals(collision.transform.tag)) {
+        if ("Player".Equals(collision.transform.tag) && !moving) {
+            moving = true;
             StartCoroutine(move());
         }
     }

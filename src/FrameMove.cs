@@ -17,7 +17,7 @@ public class FrameMove : MonoBehaviour {
 	void Update () {
         if (flag && playerObj!=null) {
             // While the player stays in the trigger, their x velocity is held at 2 every frame.
-            rig.velocity = new Vector2(2, 0);
+            rig.velocity = new Vector2(2, rig.velocity.y);
         }
 	}
 

@@ -47,12 +47,18 @@ public class level7xcq : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D collision)
     {
         // Making the player a child of the car carries it along while it stands there.
-        player.transform.parent = car.transform;
+        if ("Player".Equals(collision.transform.tag))
+        {
+            player.transform.parent = car.transform;
+        }
     }
 
     private void OnCollisionExit2D(Collision2D collision)
     {
-        transform.DetachChildren();
+        if ("Player".Equals(collision.transform.tag))
+        {
+            transform.DetachChildren();
+        }
     }
 
 }
