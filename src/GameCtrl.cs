@@ -66,7 +66,7 @@ public class GameCtrl : MonoBehaviour {
 		// anything else runs in Awake.
 		instance = this;
 		// The save path has to be set here, because Start reads and writes the file through it.
-		DebugPlatformMesaage();
+		SetFilePath();
 		initLockImage ();
 	}
 
@@ -170,7 +170,7 @@ public class GameCtrl : MonoBehaviour {
 		loadingPanel.SetActive (false);
 	}
 	//存储文件路径
-	private void DebugPlatformMesaage()
+	private void SetFilePath()
 	{
 		filePath = Application.persistentDataPath + "//data.txt";
 	}
@@ -254,7 +254,7 @@ public class GameCtrl : MonoBehaviour {
 				SceneManager.LoadScene (sceneNum);
 				// This spawns the player only if none exists yet, and loading the scene first is
 				// why the player persists across it.
-				OnPlayerClick ("player1");
+				CreatePlayer ("player1");
 				if (victoryObj.activeSelf) {
 					victoryObj.SetActive (false);
 				}
@@ -289,7 +289,7 @@ public class GameCtrl : MonoBehaviour {
 	}
 
 	//实例化角色
-	void OnPlayerClick(string name)
+	void CreatePlayer(string name)
 	{
 
 		if (player == null) {

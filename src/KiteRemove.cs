@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class KiteRemove : MonoBehaviour {
 
-    bool isRemove = false;
+    bool isMoving = false;
     public GameObject player;
     public GameObject car;
     // Use this for initialization
@@ -10,7 +10,7 @@ public class KiteRemove : MonoBehaviour {
     // Update is called once per frame
     void Update () 
     {
-        if (isRemove) 
+        if (isMoving) 
         {
             transform.position += new Vector3(-2f * Time.deltaTime, 0, 0);
         }
@@ -25,7 +25,7 @@ public class KiteRemove : MonoBehaviour {
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // Any trigger at all sets the kite moving left at 2 units per second.
-        isRemove = true;
+        isMoving = true;
     }
 
     //角色站到车上

@@ -15,10 +15,10 @@ public class level5xcq : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Remove();
+        Move();
     }
 
-    void Remove()
+    void Move()
     {
         // The y rotation sets direction: at 180 it moves right until x reaches 18, and at 0 it
         // moves left until x reaches 16.

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class level9CC : MonoBehaviour {
 
-    bool isRemove = false;
+    bool isMoving = false;
 
 	// Use this for initialization
 	void Start () 
@@ -12,7 +12,7 @@ public class level9CC : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
-        if (isRemove)
+        if (isMoving)
         {
             transform.position += new Vector3(2f * Time.deltaTime, 0, 0);
         }
@@ -21,6 +21,6 @@ public class level9CC : MonoBehaviour {
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // Any trigger at all sends this object right at 2 units per second.
-        isRemove = true;
+        isMoving = true;
     }
 }
