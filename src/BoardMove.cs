@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class BoardMove : MonoBehaviour {
-    int i = 1;
+    int direction = 1;
 	// Use this for initialization
 	void Start () {
 
@@ -12,12 +12,12 @@ public class BoardMove : MonoBehaviour {
         
         // The board bounces between world y 0 and 3 at 1 unit per second.
         if (transform.position.y >= 3f) {
-            i = -1;
+            direction = -1;
         }
 
         if (transform.position.y <= 0) {
-            i = 1;
+            direction = 1;
         }
-        transform.position += new Vector3(0, Time.deltaTime * i, 0);
+        transform.position += new Vector3(0, Time.deltaTime * direction, 0);
     }
 }

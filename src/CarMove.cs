@@ -6,13 +6,13 @@ public class CarMove : MonoBehaviour {
 
 
    
-	Vector3 v;
+	Vector3 startPos;
 	bool moving;
 	// Use this for initialization
 	void Start () {
 	
 		// The car drives toward a target 4.5 units to the right of its start position.
-		v = transform.position;
+		startPos = transform.position;
 	}
 	
 
@@ -27,9 +27,9 @@ public class CarMove : MonoBehaviour {
     {
 		while (true) {
 			yield return 1;
-			transform.position = Vector3.MoveTowards(transform.position, v + new Vector3(4.5f, 0, 0), 0.04f);
+			transform.position = Vector3.MoveTowards(transform.position, startPos + new Vector3(4.5f, 0, 0), 0.04f);
 			// MoveTowards lands exactly on the target, so this equality check does end the loop.
-			if (transform.position == v + new Vector3(4.5f, 0, 0)) {
+			if (transform.position == startPos + new Vector3(4.5f, 0, 0)) {
 				break;
 			}
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class FrameDown : MonoBehaviour {
-    private bool flag;
+    private bool isSinking;
 	// Use this for initialization
 	void Start () {
 	
@@ -9,7 +9,7 @@ public class FrameDown : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (flag) {
+        if (isSinking) {
             // This moves 0.02 per frame, so the fall speed depends on the frame rate.
             transform.Translate(Vector3.down * 0.02f, Space.World);
         }
@@ -18,7 +18,7 @@ public class FrameDown : MonoBehaviour {
     private void OnCollisionEnter2D(Collision2D collision)
     {
         if ("Player".Equals(collision.transform.tag)) {
-            flag = true;
+            isSinking = true;
         }
     }
     private void OnCollisionExit2D(Collision2D collision)

@@ -3,7 +3,7 @@ using UnityEngine;
 public class FrameMove : MonoBehaviour {
     GameObject playerObj;
     private Rigidbody2D rig;
-    private bool flag;
+    private bool isInside;
 	// Use this for initialization
 	void Start () {
         // The player is looked up only once, so it must already exist when this object starts.
@@ -15,7 +15,7 @@ public class FrameMove : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (flag && playerObj!=null) {
+        if (isInside && playerObj!=null) {
             // While the player stays in the trigger, their x velocity is held at 2 every frame.
             rig.velocity = new Vector2(2, rig.velocity.y);
         }
@@ -24,7 +24,7 @@ public class FrameMove : MonoBehaviour {
     private void OnTriggerStay2D(Collider2D collision)
     {
         if ("Player".Equals(collision.transform.tag)) {
-            flag = true;
+            isInside = true;
         }
     }
 
@@ -32,7 +32,7 @@ public class FrameMove : MonoBehaviour {
     {
         if ("Player".Equals(collision.transform.tag))
         {
-            flag = false;
+            isInside = false;
         }
     }
 }

@@ -1,29 +1,29 @@
 using UnityEngine;
 
 public class HatControl : MonoBehaviour {
-    Vector3 mzPos;
-    bool flag = true;
-    bool isRoation = true;
+    Vector3 startPos;
+    bool canTilt = true;
+    bool isResting = true;
 	// Use this for initialization
 	void Start () {
-        mzPos = transform.position;
+        startPos = transform.position;
     }
 	
 	// Update is called once per frame
 	void Update () {
-        // The hat tilts only while isRoation is false, which is set by player contact.
-        if (isRoation) {
+        // The hat tilts only while isResting is false, which is set by player contact.
+        if (isResting) {
             return;
         }
-        if (flag) {
-            // Rotation stops once the z angle is at least 30° away from 360, and flag stays false
+        if (canTilt) {
+            // Rotation stops once the z angle is at least 30° away from 360, and canTilt stays false
             // after that.
             if (Mathf.Abs(360 - transform.eulerAngles.z) >= 30f)
             {
-                flag = false;
+                canTilt = false;
             }
         }
-        if (flag)
+        if (canTilt)
         {
             transform.Rotate(-Vector3.forward * Time.deltaTime * 50, Space.World);
         }
@@ -33,14 +33,14 @@ public class HatControl : MonoBehaviour {
     {
 
         if (collision.transform.tag.Equals("Player")) {
-            isRoation = false;
+            isResting = false;
         }
     }
 
     private void OnTriggerExit2D(Collider2D collision)
     {
         if (collision.transform.tag.Equals("Player")) {
-            isRoation = true;
+            isResting = true;
         }
     }
 

@@ -33,7 +33,7 @@ public class bottleJump : MonoBehaviour
 
     private bool noFly = true;
 
-    private Transform t;
+    private Transform startParent;
 
     private float standTime;
 
@@ -59,7 +59,7 @@ public class bottleJump : MonoBehaviour
         {
             _source.mute = true;
         }
-        t = transform.parent;
+        startParent = transform.parent;
     }
 
     private void Update()
@@ -249,7 +249,7 @@ public class bottleJump : MonoBehaviour
     private void PlayerDelParent()
     {
         // Puts the bottle back under its original parent, which was captured in Start.
-        base.transform.SetParent(t);
+        base.transform.SetParent(startParent);
         DontDestroyOnLoad(base.transform);
         isJump = false;
         isDoubleJump = false;

@@ -6,7 +6,7 @@ public class carLevel2 : MonoBehaviour {
     //增加速度
     float speed = 1f;
     bool flag = true;
-    int i = 1;
+    int direction = 1;
 	// Use this for initialization
 	void Start () {
         carPos = transform.position;
@@ -19,12 +19,12 @@ public class carLevel2 : MonoBehaviour {
         // The car shuttles between 0.5 and 2.5 units right of its start.
         if (posX >= carPos.x + 2.5f)
         {
-            i = -1;
+            direction = -1;
         } else if (posX <= carPos.x + 0.5f)
         {
-            i = 1;
+            direction = 1;
         }
 
-        transform.position += new Vector3(Time.deltaTime * i, 0, 0);
+        transform.position += new Vector3(Time.deltaTime * direction, 0, 0);
     }
 }
