@@ -91,7 +91,6 @@ public class GameCtrl : MonoBehaviour {
 
 	void Start ()
 	{
-		int temp = 0;
 		//如果文件不存在就创建一个
 		if (!File.Exists (filePath)) {
 			StreamWriter sw = File.CreateText (filePath);
@@ -118,7 +117,6 @@ public class GameCtrl : MonoBehaviour {
 			if (_sceneLoad.TryGetValue (i.ToString(), out isDone)) {
 				if (isDone) {
 					UIcontrol.instance.livesBtn[i].transform.Find("Image").gameObject.SetActive (false);
-					temp = i;
 				} else {
 					UIcontrol.instance.livesBtn[i].transform.Find("Image").gameObject.SetActive (true);
 				}

@@ -239,12 +239,11 @@ public class UIcontrol : MonoBehaviour
 
     public void LiveBtnClick()
     {
-        Button[] array = livesBtn;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < livesBtn.Length; i++)
         {
             // The button is copied into a local inside the loop so that each delegate captures its
             // own button.
-            Button button = array[i];
+            Button button = livesBtn[i];
             button.onClick.AddListener(
                 delegate
                 {
